@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Resto.Front.Api;
-using Resto.Front.Api.Data.Common;
 using Resto.Front.Api.Data.Device;
 using Resto.Front.Api.Data.Device.Settings;
 using Resto.Front.Api.Devices;
 using Resto.Front.Api.UI;
-using Resto.Front.Api.Data.Os;
 using Resto.Front.Api.Data.Device.Results;
+using Zaltato.braratroIntegration;
 
 namespace braratro
 {

@@ -7,6 +7,7 @@ using Resto.Front.Api.Data.Device.Settings;
 using Resto.Front.Api.Data.Device.Tasks;
 using Resto.Front.Api.Devices;
 using Resto.Front.Api.Exceptions;
+using braratro;
 
 namespace Zaltato.braratroIntegration
 {
