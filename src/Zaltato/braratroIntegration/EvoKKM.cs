@@ -49,7 +49,7 @@ namespace Zaltato.braratroIntegration
             XmlBuilder.AddConverter<TaxationSystem>(new XmlBuilder.Xml(ts => ((int)ts).ToString()));
             // Dates are written as year-month-day, a space, then 24-hour time with seconds.
             XmlBuilder.AddConverter<DateTime>(new XmlBuilder.Xml(dt => ((DateTime)dt).ToString("yyyy-MM-dd' 'HH:mm:ss")));
-			XmlBuilder.AddConverter<TimeSpan>(new XmlBuilder.Xml(ts => ((TimeSpan)ts).Seconds.ToString("F2")));
+			XmlBuilder.AddConverter<TimeSpan>(new XmlBuilder.Xml(ts => ((TimeSpan)ts).TotalSeconds.ToString("F2")));
             XmlBuilder.AddConverter<CorrectionDocumentType>(new XmlBuilder.Xml(cdt => ((int)cdt).ToString()));
             XmlBuilder.AddConverter<CorrectionReasonEnum>(new XmlBuilder.Xml(cre => ((int)cre).ToString()));
             setSettings(cashRegisterSettings);

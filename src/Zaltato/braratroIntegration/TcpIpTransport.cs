@@ -66,6 +66,7 @@ namespace Zaltato.braratroIntegration
                     Close();
                     return false;
                 }
+                s.EndConnect(result);
             }
             catch (Exception)
             {
