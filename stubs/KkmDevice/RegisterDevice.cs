@@ -3,6 +3,7 @@
 // plain state and writes what it prints or shows to its output. It is no fiscal register.
 using System;
 using System.Buffers.Binary;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -31,6 +32,10 @@ namespace KkmDevice
         private int saleNumber;
         private int billNumber;
         private bool drawerOpen;
+        /// <summary>
+        /// The session's VAT totals: per TaxId, its percent and the taxable sum.
+        /// </summary>
+        private readonly Dictionary<string, (decimal Percent, decimal Sum)> sessionVat = new Dictionary<string, (decimal Percent, decimal Sum)>();
 
         /// <summary>
         /// Starts listening on 127.0.0.1 at the port (0: a free one, see Port).
@@ -137,11 +142,28 @@ namespace KkmDevice
                     case 12:
                         return Result(null);
                     case 11:
-                        if (!sessionOpen)
-                            throw new DeviceException(11, "Смена не открыта");
+                        RequireSession();
                         sessionOpen = false;
                         documentNumber++;
+                        string report = Result(Totalizers("DailyVatTotalizers", sessionVat));
+                        sessionVat.Clear();
+                        return report;
+                    case 4:
+                        billNumber++;
                         return Result(null);
+                    case 5:
+                        return Cheque(XElement.Parse(text));
+                    case 6:
+                        RequireSession();
+                        cashSum += Number(XElement.Parse(text), "CashSum");
+                        documentNumber++;
+                        return "";
+                    case 19:
+                        string code = (string)XElement.Parse(text).Element("ChequeSale")?.Element("Ffd12")?.Attribute("MarkingCode");
+                        if (string.IsNullOrEmpty(code))
+                            throw new DeviceException(13, "Нет кода маркировки");
+                        return "<CheckFfd12MarkingResult IsOnlineValidationError=\"false\" MarkingCodeType=\"1\" MarkingParseResult=\"0\" LocalValidateResult=\"1\""
+                            + " OnlineValidateResult=\"1\" ItemStatusCode=\"1\" ItemProcessCode=\"0\"/>";
                     case 8:
                     case 9:
                         decimal sum = Number(XElement.Parse(text), "Sum");
@@ -167,6 +189,43 @@ namespace KkmDevice
                         throw new DeviceException(3, "Неизвестный метод " + method);
                 }
             }
+        }
+
+        /// <summary>
+        /// A sale or, with IsRefund, a refund: the cash payments move the cash sum, all payments the total
+        /// income, and the sales' sums go to the session's VAT totals.
+        /// </summary>
+        private string Cheque(XElement cheque)
+        {
+            RequireSession();
+            decimal sign = (string)cheque.Attribute("IsRefund") == "true" ? -1 : 1;
+            decimal cash = cheque.Element("CashPayments").Elements().Sum(p => Number(p, "Sum"));
+            cashSum += sign * cash;
+            totalIncomeSum += sign * (cash + cheque.Element("CardPayments").Elements().Sum(p => Number(p, "Sum")));
+            saleNumber++;
+            documentNumber++;
+            var vat = cheque.Element("Sales").Elements().GroupBy(sale => (string)sale.Attribute("TaxId"))
+                .ToDictionary(g => g.Key, g => (Number(g.First(), "Vat"), g.Sum(sale => Number(sale, "Sum"))));
+            foreach (var tax in vat)
+            {
+                sessionVat.TryGetValue(tax.Key, out var total);
+                sessionVat[tax.Key] = (tax.Value.Item1, total.Sum + sign * tax.Value.Item2);
+            }
+            return Result(Totalizers("ChequeVatTotalizers", vat));
+        }
+
+        private static XElement Totalizers(string name, Dictionary<string, (decimal Percent, decimal Sum)> vat)
+        {
+            return new XElement(name, vat.Select(tax => new XElement("CashRegisterVatData", new XAttribute("TaxId", tax.Key),
+                new XAttribute("TaxPercent", Money(tax.Value.Percent)), new XAttribute("HaveTaxableSum", "true"), new XAttribute("TaxableSum", Money(tax.Value.Sum)),
+                new XAttribute("HaveTaxAmount", "true"),
+                new XAttribute("TaxAmount", Money(Math.Round(tax.Value.Sum * tax.Value.Percent / (100 + tax.Value.Percent), 2, MidpointRounding.AwayFromZero))))));
+        }
+
+        private void RequireSession()
+        {
+            if (!sessionOpen)
+                throw new DeviceException(11, "Смена не открыта");
         }
 
         private string Result(XElement totalizers)

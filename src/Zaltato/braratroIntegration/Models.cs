@@ -337,7 +337,6 @@ namespace Zaltato.braratroIntegration
                 Attr(chequeTask.IsOfdElectronicChequeOnly, "IsOfdElectronicChequeOnly").
                 Attr(chequeTask.OperationTime, "OperationTime").
                 Attr(chequeTask.BillNumber, "BillNumber").
-                Attr(chequeTask.OrderId, "OrderId").
                 Attr(chequeTask.RoundSum, "RoundSum").
                 Attr(chequeTask.PrepaymentSum, "PrepaymentSum").
                 Attr(chequeTask.ConsiderationSum, "ConsiderationSum").
