@@ -15,21 +15,29 @@ public class PluginTests
     [Fact]
     public void StartMeetsRefusedLicenceThenShutsDown()
     {
+        var log = Log(() => new braratroPlugin().Dispose());
+        var warning = log.IndexOf("WARN: No licence for module 21043518");
+        Assert.True(warning >= 0, log);
+        Assert.True(log.IndexOf("Plugin is shut down", warning) > warning, log);
+    }
+
+    /// <summary>
+    /// What the front's log (the console) gets while the action runs.
+    /// </summary>
+    internal static string Log(Action action)
+    {
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
         try
         {
-            new braratroPlugin().Dispose();
+            action();
         }
         finally
         {
             Console.SetOut(console);
         }
-        var log = output.ToString();
-        var warning = log.IndexOf("WARN: No licence for module 21043518");
-        Assert.True(warning >= 0, log);
-        Assert.True(log.IndexOf("Plugin is shut down", warning) > warning, log);
+        return output.ToString();
     }
 
     [Fact]

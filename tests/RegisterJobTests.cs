@@ -14,10 +14,7 @@ public class RegisterJobTests : DeviceTest
     [Fact]
     public void SetupTakesNewAddressAndLifeIsLogged()
     {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try
+        var log = PluginTests.Log(() =>
         {
             var register = new EvoKKMFactory().Create(Guid.NewGuid(), Settings(FreePort()));
             register.Start();
@@ -25,13 +22,9 @@ public class RegisterJobTests : DeviceTest
             Assert.Equal(0m, register.GetCashRegisterData().CashSum);
             register.Stop();
             register.RemoveDevice();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
         foreach (var word in new[] { "started", "setup", "stopped", "removed" })
-            Assert.Contains("' was " + word, log.ToString());
+            Assert.Contains("' was " + word, log);
     }
 
     [Fact]
