@@ -11,7 +11,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Xml;
 using System.Xml.Linq;
 
 namespace KkmDevice
@@ -114,80 +113,77 @@ namespace KkmDevice
                 throw new DeviceException(1, "Неверный отправитель " + sender);
             if (version != Version)
                 throw new DeviceException(2, "Неверная версия протокола " + version);
-            lock (this)
+            switch (method)
             {
-                switch (method)
-                {
-                    case 1:
-                    case 2:
-                        XElement shown = XElement.Parse(text);
-                        output.WriteLine("display " + shown.Name + ": " + string.Join(", ", shown.Attributes().Select(a => a.Name + "=" + a.Value)));
-                        return "";
-                    case 18:
-                        output.WriteLine("print: " + text);
-                        return "";
-                    case 3:
-                        XElement command = XElement.Parse(text);
-                        return new XElement("DirectIoResult", new XAttribute("Message", (string)command.Attribute("Name")),
-                            command.Descendants("Parameter").Select(p => new XElement("Line", new XAttribute("Value", p.Attribute("Name")?.Value + "=" + p.Attribute("Value")?.Value))))
-                            .ToString(SaveOptions.DisableFormatting);
-                    case 7:
-                        if (sessionOpen)
-                            throw new DeviceException(10, "Смена уже открыта");
-                        sessionOpen = true;
-                        session++;
-                        documentNumber++;
-                        return "";
-                    case 10:
-                    case 12:
-                        return Result(null);
-                    case 11:
-                        RequireSession();
-                        sessionOpen = false;
-                        documentNumber++;
-                        string report = Result(Totalizers("DailyVatTotalizers", sessionVat));
-                        sessionVat.Clear();
-                        return report;
-                    case 4:
-                        billNumber++;
-                        return Result(null);
-                    case 5:
-                        return Cheque(XElement.Parse(text));
-                    case 6:
-                        RequireSession();
-                        cashSum += Number(XElement.Parse(text), "CashSum");
-                        documentNumber++;
-                        return "";
-                    case 19:
-                        string code = (string)XElement.Parse(text).Element("ChequeSale")?.Element("Ffd12")?.Attribute("MarkingCode");
-                        if (string.IsNullOrEmpty(code))
-                            throw new DeviceException(13, "Нет кода маркировки");
-                        return "<CheckFfd12MarkingResult IsOnlineValidationError=\"false\" MarkingCodeType=\"1\" MarkingParseResult=\"0\" LocalValidateResult=\"1\""
-                            + " OnlineValidateResult=\"1\" ItemStatusCode=\"1\" ItemProcessCode=\"0\"/>";
-                    case 8:
-                    case 9:
-                        decimal sum = Number(XElement.Parse(text), "Sum");
-                        if (method == 9 && sum > cashSum)
-                            throw new DeviceException(12, "Недостаточно наличных в кассе");
-                        cashSum += method == 8 ? sum : -sum;
-                        documentNumber++;
-                        return Result(null);
-                    case 13:
-                        return "<CashRegisterDriverParameters Font0Width=\"48\" Font1Width=\"24\" Font2Width=\"32\" CanPrintText=\"true\""
-                            + " IsBillTaskSupported=\"true\" IsRegisterStatusSupported=\"true\"/>";
-                    case 14:
-                        return new XElement("CashRegisterStatus", new XAttribute("SessionStatus", sessionOpen ? 1 : 0),
-                            new XAttribute("HaveRegisterDateTime", "true"), new XAttribute("RegisterDateTime", DateTime.Now.ToString("s", CultureInfo.InvariantCulture)),
-                            new XAttribute("OfdBufferedDocuments", documentNumber)).ToString();
-                    case 16:
-                        return drawerOpen ? "true" : "false";
-                    case 17:
-                        drawerOpen = true;
-                        output.WriteLine("drawer opened");
-                        return "";
-                    default:
-                        throw new DeviceException(3, "Неизвестный метод " + method);
-                }
+                case 1:
+                case 2:
+                    XElement shown = XElement.Parse(text);
+                    output.WriteLine("display " + shown.Name + ": " + string.Join(", ", shown.Attributes().Select(a => a.Name + "=" + a.Value)));
+                    return "";
+                case 18:
+                    output.WriteLine("print: " + text);
+                    return "";
+                case 3:
+                    XElement command = XElement.Parse(text);
+                    return new XElement("DirectIoResult", new XAttribute("Message", (string)command.Attribute("Name")),
+                        command.Descendants("Parameter").Select(p => new XElement("Line", new XAttribute("Value", p.Attribute("Name")?.Value + "=" + p.Attribute("Value")?.Value))))
+                        .ToString(SaveOptions.DisableFormatting);
+                case 7:
+                    if (sessionOpen)
+                        throw new DeviceException(10, "Смена уже открыта");
+                    sessionOpen = true;
+                    session++;
+                    documentNumber++;
+                    return "";
+                case 10:
+                case 12:
+                    return Result(null);
+                case 11:
+                    RequireSession();
+                    sessionOpen = false;
+                    documentNumber++;
+                    string report = Result(Totalizers("DailyVatTotalizers", sessionVat));
+                    sessionVat.Clear();
+                    return report;
+                case 4:
+                    billNumber++;
+                    return Result(null);
+                case 5:
+                    return Cheque(XElement.Parse(text));
+                case 6:
+                    RequireSession();
+                    cashSum += Number(XElement.Parse(text), "CashSum");
+                    documentNumber++;
+                    return "";
+                case 19:
+                    string code = (string)XElement.Parse(text).Element("ChequeSale")?.Element("Ffd12")?.Attribute("MarkingCode");
+                    if (string.IsNullOrEmpty(code))
+                        throw new DeviceException(13, "Нет кода маркировки");
+                    return "<CheckFfd12MarkingResult IsOnlineValidationError=\"false\" MarkingCodeType=\"1\" MarkingParseResult=\"0\" LocalValidateResult=\"1\""
+                        + " OnlineValidateResult=\"1\" ItemStatusCode=\"1\" ItemProcessCode=\"0\"/>";
+                case 8:
+                case 9:
+                    decimal sum = Number(XElement.Parse(text), "Sum");
+                    if (method == 9 && sum > cashSum)
+                        throw new DeviceException(12, "Недостаточно наличных в кассе");
+                    cashSum += method == 8 ? sum : -sum;
+                    documentNumber++;
+                    return Result(null);
+                case 13:
+                    return "<CashRegisterDriverParameters Font0Width=\"48\" Font1Width=\"24\" Font2Width=\"32\" CanPrintText=\"true\""
+                        + " IsBillTaskSupported=\"true\" IsRegisterStatusSupported=\"true\"/>";
+                case 14:
+                    return new XElement("CashRegisterStatus", new XAttribute("SessionStatus", sessionOpen ? 1 : 0),
+                        new XAttribute("HaveRegisterDateTime", "true"), new XAttribute("RegisterDateTime", DateTime.Now.ToString("s", CultureInfo.InvariantCulture)),
+                        new XAttribute("OfdBufferedDocuments", documentNumber)).ToString();
+                case 16:
+                    return drawerOpen ? "true" : "false";
+                case 17:
+                    drawerOpen = true;
+                    output.WriteLine("drawer opened");
+                    return "";
+                default:
+                    throw new DeviceException(3, "Неизвестный метод " + method);
             }
         }
 
