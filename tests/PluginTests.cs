@@ -73,4 +73,10 @@ public class PluginTests
         Assert.Equal(new[] { "Z", "D", "B", "N", "DC", "BC" }, query.TaxesInfo.Select(t => t.Id));
         Assert.Throws<ArgumentNullException>(() => register.Setup(null));
     }
+
+    [Fact]
+    public void AttrSkipsValueOfTypeWithoutConverter()
+    {
+        Assert.Equal("<T/>", new XmlBuilder().Tag("T").Attr(1L, "Long").End().ToString());
+    }
 }

@@ -66,15 +66,16 @@ namespace Zaltato.braratroIntegration
         }
 
         /// <summary>
-        /// A null value writes no attribute. Call this only while a start tag is still open, that
-        /// is, before any child Tag.
+        /// A null value, or one whose type has no converter, writes no attribute. Call this only
+        /// while a start tag is still open, that is, before any child Tag.
         /// </summary>
         internal XmlBuilder Attr(object value, string name)
         {
             if(value != null)
             {
                 Type type = value.GetType();
-                Xml converter = converters[type];
+                Xml converter;
+                converters.TryGetValue(type, out converter);
                 if(converter != null)
                 {
                     string str = converter(value);
