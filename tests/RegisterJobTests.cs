@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -45,6 +46,8 @@ public class RegisterJobTests : DeviceTest
         Register.DoPayIn(100.50m, Cashier, null);
         Assert.Equal(120.50m, Register.DoPayIn(20, Cashier, null).CashSum);
         Assert.Equal(90.50m, Register.DoPayOut(30, Cashier, null).CashSum);
+        Assert.Equal(90.50m, Register.GetCashRegisterData().CashSum);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Assert.Equal(90.50m, Register.GetCashRegisterData().CashSum);
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using Resto.Front.Api.Data.Device;
 using Resto.Front.Api.Data.Device.Results;
@@ -12,14 +13,14 @@ namespace Zaltato.braratroIntegration
     internal class Models
     {
         /// <summary>
-        /// A missing attribute makes readString return null, and the parse of that null throws. The
-        /// throw is caught, so the result is null.
+        /// A ',' is read as '.', culture-free. A missing attribute makes readString return null, and
+        /// the Replace on that null throws. The throw is caught, so the result is null.
         /// </summary>
         public static double? readDouble(XmlNode xml, string name)
         {
             try
             {
-                return double.Parse(readString(xml, name));
+                return double.Parse(readString(xml, name).Replace(',', '.'), CultureInfo.InvariantCulture);
             }
             catch (Exception )
             {
@@ -44,14 +45,14 @@ namespace Zaltato.braratroIntegration
         }
 
         /// <summary>
-        /// A '.' is turned into ',' before parsing with the current culture, so "12.50" is parsed
-        /// as "12,50". A missing attribute gives null.
+        /// A ',' is turned into '.' before parsing culture-free, so "12,50" is parsed as "12.50".
+        /// A missing attribute gives null.
         /// </summary>
         public static decimal? readDecimal(XmlNode xml, string name)
         {
             try
             {
-                return decimal.Parse(readString(xml, name).Replace('.', ','));
+                return decimal.Parse(readString(xml, name).Replace(',', '.'), CultureInfo.InvariantCulture);
             }
             catch (Exception )
             {
