@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -114,10 +115,13 @@ public class RegisterJobTests : DeviceTest
         Assert.Equal("12: Недостаточно наличных в кассе", Assert.Throws<Exception>(() => Register.DoPayOut(1, Cashier, null)).Message);
     }
 
-    [Fact]
-    public async Task OtherTransportCodeGivesItsName()
+    [Theory]
+    [InlineData(new byte[] { 0, 1, 0, 2 }, false, "Ошибка -6: eInvalidOutputParamsCount")]
+    [InlineData(new byte[] { 0, 1, 0, 1, 0, 0, 0, 100 }, true, "Ошибка -2: eDataRead")]
+    public async Task OtherTransportCodeGivesItsName(byte[] reply, bool reset, string message)
     {
-        // A peer that answers with two arguments where the protocol has one.
+        // A peer that answers with two arguments where the protocol has one, or resets the
+        // connection in the middle of the payload.
         var peer = new TcpListener(IPAddress.Loopback, 0);
         peer.Start();
         var answer = Task.Run(() =>
@@ -125,12 +129,16 @@ public class RegisterJobTests : DeviceTest
             using (var client = peer.AcceptTcpClient())
             {
                 var stream = client.GetStream();
-                stream.Write(new byte[] { 0, 1, 0, 2 });
-                stream.CopyTo(Stream.Null);
+                var head = new byte[12];
+                stream.ReadExactly(head);
+                stream.ReadExactly(new byte[BinaryPrimitives.ReadInt32BigEndian(head.AsSpan(8))]);
+                stream.Write(reply);
+                if (reset)
+                    client.Client.Close(0);
             }
         });
         var register = new EvoKKMFactory().Create(Guid.NewGuid(), Settings(((IPEndPoint)peer.LocalEndpoint).Port));
-        Assert.Equal("Ошибка -6: eInvalidOutputParamsCount", Assert.Throws<Exception>(() => register.GetCashRegisterData()).Message);
+        Assert.Equal(message, Assert.Throws<Exception>(() => register.GetCashRegisterData()).Message);
         await answer;
         peer.Stop();
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Net.Sockets;
 using System.Text;
 
 namespace Zaltato.braratroIntegration
@@ -63,8 +64,8 @@ namespace Zaltato.braratroIntegration
         /// <summary>
         /// One round trip: connect, a preamble of four words, one size-prefixed string, then the
         /// answer. Returns -10 if the connection fails, -4 if the preamble fails, -1 if the
-        /// argument fails, otherwise the ReadAnswer code. The connection is always closed, even
-        /// when ReadAnswer throws.
+        /// argument fails, -2 if a socket read of the answer throws, otherwise the ReadAnswer code.
+        /// The connection is always closed, even when ReadAnswer throws.
         /// </summary>
         internal int Request(int version, int methodId, String inParams, out String outParams)
         {
@@ -79,6 +80,10 @@ namespace Zaltato.braratroIntegration
                     return -1;
 
                 return ReadAnswer(TYPES.STRING, out outParams);
+            }
+            catch (SocketException)
+            {
+                return -2;
             }
             finally
             {
