@@ -292,7 +292,7 @@ namespace Zaltato.braratroIntegration
                 return;
             }
             switch(result) {
-                case -10 : throw new Exception("Ошибка подключения к терминалу. Проверьте доступность терминала и повторите попытку.");
+                case (int)ERRORS.eConnectionError : throw new Exception("Ошибка подключения к терминалу. Проверьте доступность терминала и повторите попытку.");
                 default: throw new Exception("Ошибка " + result + ": " + (ERRORS)result); 
             }
         }

@@ -10,7 +10,7 @@ namespace Zaltato.braratroIntegration
         /// The answer buffer and buf are shared per instance, so one Transport cannot serve two
         /// Requests at the same time.
         /// </summary>
-        private readonly byte[] answer = new byte[65535];
+        private readonly byte[] answer = new byte[maxAnswerSize];
         private readonly byte[] buf = new byte[4];
         private const int SENDER = 514;
         private const int maxAnswerSize = 65535;
@@ -70,20 +70,20 @@ namespace Zaltato.braratroIntegration
         internal int Request(int version, int methodId, String inParams, out String outParams)
         {
             outParams = null;
-            if (!Open()) return -10;
+            if (!Open()) return (int)ERRORS.eConnectionError;
             try
             {
 
                 if (!SendPreambule(methodId, 1, version))
-                    return -4;
+                    return (int)ERRORS.ePreambuleWrite;
                 if (!SendArgument(inParams))
-                    return -1;
+                    return (int)ERRORS.eDataWrite;
 
                 return ReadAnswer(TYPES.STRING, out outParams);
             }
             catch (SocketException)
             {
-                return -2;
+                return (int)ERRORS.eDataRead;
             }
             finally
             {
@@ -128,32 +128,32 @@ namespace Zaltato.braratroIntegration
             outParams = null;
 
             int message;
-            if (!ReadWord(out message)) return -2;
+            if (!ReadWord(out message)) return (int)ERRORS.eDataRead;
             if (message == 0)
             {
-                if (!ReadDWord(out size)) return -2;
-                if (size != 4) return -7;
-                if (!ReadDWord(out errorCode)) return -2;
-                if (!ReadDWord(out size)) return -2;
-                if (size >= maxAnswerSize - 2) return -3;
-                if (!ReadBytes(answer, size)) return -2;
+                if (!ReadDWord(out size)) return (int)ERRORS.eDataRead;
+                if (size != 4) return (int)ERRORS.eInvalidReturnValue;
+                if (!ReadDWord(out errorCode)) return (int)ERRORS.eDataRead;
+                if (!ReadDWord(out size)) return (int)ERRORS.eDataRead;
+                if (size >= maxAnswerSize - 2) return (int)ERRORS.eDataSizeMoreBufferSize;
+                if (!ReadBytes(answer, size)) return (int)ERRORS.eDataRead;
 
                 throw new Exception(errorCode + ": " + Encoding.Unicode.GetString(answer, 0, size));
             }
 
-            if (!ReadWord(out argCount)) return -2;
-            if (argCount != 1) return -6;
-            if (!ReadDWord(out size)) return -2;
-            if (size >= maxAnswerSize - 2) return -3;
-            if (!ReadBytes(answer, size)) return -2;
+            if (!ReadWord(out argCount)) return (int)ERRORS.eDataRead;
+            if (argCount != 1) return (int)ERRORS.eInvalidOutputParamsCount;
+            if (!ReadDWord(out size)) return (int)ERRORS.eDataRead;
+            if (size >= maxAnswerSize - 2) return (int)ERRORS.eDataSizeMoreBufferSize;
+            if (!ReadBytes(answer, size)) return (int)ERRORS.eDataRead;
             if (outType == TYPES.STRING)
                 outParams = Encoding.Unicode.GetString(answer, 0, size);
             else if (outType == TYPES.INT)
             {
-                if (size != 4) return -7;
+                if (size != 4) return (int)ERRORS.eInvalidReturnValue;
                 outParams = AsInt(answer).ToString();
             }
-            else return -8;
+            else return (int)ERRORS.eInvalidReturnType;
 
             return 0;
         }
