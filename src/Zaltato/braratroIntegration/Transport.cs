@@ -43,9 +43,9 @@ namespace Zaltato.braratroIntegration
         private byte[] AsInt(int value)
         {
             buf[3] = (byte)(value & 0xFF);
-            buf[2] = (byte)(((value >> 8) & 0xFF) & 0xFF);
-            buf[1] = (byte)(((value >> 16) & 0XFF) & 0xFF);
-            buf[0] = (byte)(((value >> 24) & 0XFF) & 0xFF);
+            buf[2] = (byte)((value >> 8) & 0xFF);
+            buf[1] = (byte)((value >> 16) & 0xFF);
+            buf[0] = (byte)((value >> 24) & 0xFF);
             return buf;
         }
 
@@ -54,7 +54,7 @@ namespace Zaltato.braratroIntegration
         /// </summary>
         private byte[] AsWord(int value)
         {
-            buf[0] = (byte)(((value >> 8) & 0XFF) & 0xFF);
+            buf[0] = (byte)((value >> 8) & 0xFF);
             buf[1] = (byte)(value & 0xFF);
             buf[2] = 0x00;
             buf[3] = 0x00;
