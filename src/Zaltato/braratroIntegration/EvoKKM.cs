@@ -449,7 +449,7 @@ namespace Zaltato.braratroIntegration
                 var lineStr = line.ToString();
                 lineStr = lineStr.Substring(0, lineStr.Length - 1);
                 string outParams;
-                int result = transport.Request(VERSION, VERSION, lineStr, out outParams);
+                int result = transport.Request(VERSION, 14, lineStr, out outParams);
                 if (result == 0)
                 {
                     CashRegisterStatus res = Models.parseCashRegisterStatus(outParams);
@@ -584,9 +584,9 @@ namespace Zaltato.braratroIntegration
                 int result = transport.Request(VERSION, 19, line, out outParams);
                 if (result == 0)
                 {
-                    CheckFfd12MarkingResult cashRegisterResult = Models.parseCheckFfd12MarkingResult(outParams);
+                    CheckFfd12MarkingResult markingResult = Models.parseCheckFfd12MarkingResult(outParams);
                     PluginContext.Log.Info("end CheckFfd12Marking");
-                    return cashRegisterResult;
+                    return markingResult;
                 }
                 else
                 {
