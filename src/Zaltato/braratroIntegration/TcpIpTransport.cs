@@ -89,10 +89,10 @@ namespace Zaltato.braratroIntegration
             {
                 // Receive returns 0 when the peer closes the connection, which ends the loop as a
                 // failed read instead of spinning forever.
-                int remainder = s.Receive(buffer, offset, bytesCount - offset, SocketFlags.None);
-                if (remainder <= 0)
+                int received = s.Receive(buffer, offset, bytesCount - offset, SocketFlags.None);
+                if (received <= 0)
                     return false;
-                offset += remainder;
+                offset += received;
             }
             return true;
         }
@@ -104,10 +104,10 @@ namespace Zaltato.braratroIntegration
             {
                 // Send may accept fewer bytes than asked, so the loop continues from the new
                 // offset until the whole buffer is written.
-                int remainder = s.Send(buffer, offset, bytesCount - offset, SocketFlags.None);
-                if (remainder <= 0)
+                int sent = s.Send(buffer, offset, bytesCount - offset, SocketFlags.None);
+                if (sent <= 0)
                     return false;
-                offset += remainder;
+                offset += sent;
             }
             return true;
         }
