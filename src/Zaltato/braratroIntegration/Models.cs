@@ -345,7 +345,7 @@ namespace Zaltato.braratroIntegration
                 Attr(chequeTask.CashPayment, "CashPayment").
                 Attr(chequeTask.CustomerName, "CustomerName").
                 Attr(chequeTask.CustomerTin, "CustomerTin");
-            fillFrom(xml, (BillTask)chequeTask);
+            fillFrom(xml, chequeTask);
             // The card and cash lists always produce their wrapper elements, and those wrappers
             // are self-closing when the lists are empty.
             xml.Tag("CardPayments");
